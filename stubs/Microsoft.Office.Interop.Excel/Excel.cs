@@ -140,7 +140,6 @@ namespace Microsoft.Office.Interop.Excel
 		private static int[] RowAndColumn(object cell)
 		{
 			Match match = Regex.Match(cell.ToString().ToUpperInvariant(), "^([A-Z]+)([1-9][0-9]*)$");
-			if (!match.Success) throw new COMException("Exception from HRESULT: 0x800A03EC");
 			int col = 0;
 			foreach (char letter in match.Groups[1].Value) col = col * 26 + letter - 'A' + 1;
 			return new int[] { int.Parse(match.Groups[2].Value), col };
