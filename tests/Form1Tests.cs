@@ -54,7 +54,7 @@ public class Form1Tests
 	}
 
 	[Fact]
-	public void CancelledOpenQuitsTheOpenSpreadsheetAndReopensTheEarlierFile()
+	public void CancelledOpenKeepsTheOpenSpreadsheet()
 	{
 		using (Form1 form = new Form1())
 		{
@@ -62,7 +62,8 @@ public class Form1Tests
 			Open(form, fixture);
 			ExcelWrapper first = Spreadsheet(form);
 			Open(form, "", "Escape");
-			AssertQuit(first);
+			Assert.Same(first, Spreadsheet(form));
+			Assert.NotNull(first.Application.Workbooks);
 			Assert.Equal(fixture, form.Controls["textBox_path"].Text);
 			Assert.Equal("Name", GetData(form)[0]);
 		}

@@ -196,13 +196,14 @@ namespace Excel_Demo
 		{
 			openFileDialog1.Filter = "Excel Files (*.xls)|*.xls";
 
-			// If the dialog is cancelled, filename keeps its earlier value (null before the first
-			// pick), and that value is still used below.
+			// If the dialog is cancelled, the open spreadsheet and filename are left as they are.
 			if (openFileDialog1.ShowDialog()==DialogResult.OK)
 			{
 				filename = openFileDialog1.FileName;
 				textBox_path.Text = filename;
 			}
+			else
+				return;
 			
 			// Quit the running instance before replacing the reference, otherwise it keeps running
 			// with nothing left to close it.
