@@ -1,6 +1,7 @@
 using Excel=Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Excel_LV_Interop
@@ -67,6 +68,10 @@ namespace Excel_LV_Interop
 		// Exceptions are swallowed so closing an already-gone Excel does not fail the caller.
 		try
 			{             excelApp.Quit();   }
+		catch{ }
+		// Releasing the COM references lets the Excel process end.
+		try
+			{             Marshal.ReleaseComObject(excelApp);   Marshal.ReleaseComObject(newWorkbook);   }
 		catch{ }
 		}
 
