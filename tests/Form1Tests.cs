@@ -18,9 +18,8 @@ public class Form1Tests
 
 	private static void Open(Form1 form, string text, string key = "Return")
 	{
-		var user = User.Answer("Open", text, key);
-		Click(form, "button_open");
-		user.Wait();
+		using (User.Answer("Open", text, key))
+			Click(form, "button_open");
 	}
 
 	private static object[] GetData(Form1 form)

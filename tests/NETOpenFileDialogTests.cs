@@ -14,9 +14,8 @@ public class NETOpenFileDialogTests
 		{
 			owner.Show();
 			NETOpenFileDialog dialog = new NETOpenFileDialog { Filter = "Excel Files (*.xls)|*.xls", Title = "Pick", InitialDirectory = folder, MultiSelect = true };
-			var user = User.Answer("Pick", "\"fixture.xls\" \"Tests.dll\"");
-			Assert.Equal(DialogResult.OK, dialog.ShowMyDialog("Dialog owner"));
-			user.Wait();
+			using (User.Answer("Pick", "\"fixture.xls\" \"Tests.dll\""))
+				Assert.Equal(DialogResult.OK, dialog.ShowMyDialog("Dialog owner"));
 			Assert.Equal(new[] { Path.Combine(folder, "fixture.xls"), Path.Combine(folder, "Tests.dll") }, dialog.FileNames);
 		}
 	}
