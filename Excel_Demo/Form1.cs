@@ -223,7 +223,7 @@ namespace Excel_Demo
 			listBox_data.Items.Clear();
 			if (myInteropObject!=null) 
 			{
-				string[] columnText = myInteropObject.GetDataAsStrings();			
+				myInteropObject.GetDataAsStrings();			
 				
 				foreach (object data in myInteropObject.GetData())
 				{

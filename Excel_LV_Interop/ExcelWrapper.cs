@@ -83,12 +83,12 @@ namespace Excel_LV_Interop
                 excelApp = new Excel.ApplicationClass();
                 excelApp.Visible=true;
                 
-                object missing = System.Type.Missing;
+                object template = Type.Missing;
                 // xlWBATWorksheet creates a workbook with a single worksheet; Missing gives
                 // Excel's default new workbook.
-                if (useTemplate == true)
-                    missing = Excel.XlWBATemplate.xlWBATWorksheet;
-                newWorkbook = excelApp.Workbooks.Add(missing);
+                if (useTemplate)
+                    template = Excel.XlWBATemplate.xlWBATWorksheet;
+                newWorkbook = excelApp.Workbooks.Add(template);
             }
             catch(Exception e)
             {
@@ -129,7 +129,7 @@ namespace Excel_LV_Interop
             }
         }
         
-        public System.Collections.ArrayList GetData()
+        public ArrayList GetData()
         {
             ArrayList arrayList = new ArrayList();
             try
@@ -139,7 +139,6 @@ namespace Excel_LV_Interop
                 Excel.Range excelCell;
                 worksheet = (Excel.Worksheet)(newWorkbook.Worksheets["Sheet1"]);
 				excelCell = worksheet.get_Range("A1","A100");
-				string [] values = GetValuesFromCells(excelCell);
                 
                 object [,]the_values = (object[,])excelCell.Value2;
                 // Fixed bound of 100 matches the A1:A100 range above; the 1-based index follows
@@ -169,16 +168,14 @@ namespace Excel_LV_Interop
                 excelCell = worksheet.get_Range("a1","a100");
 
 				
-                string [] values = GetValuesFromCells(excelCell);
-                return values;
+                return GetValuesFromCells(excelCell);
             }
             catch(Exception e)
             {
                 MessageBox.Show(e.Message);
                 // Failure is reported in-band as a one-element array, so callers cannot tell it
                 // from a sheet holding that text.
-                string [] values = new string[]{"Could not read data"};
-                return values ;
+                return new string[]{"Could not read data"};
             }
             
         }
