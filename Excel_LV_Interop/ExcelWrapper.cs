@@ -13,7 +13,7 @@ namespace Excel_LV_Interop
 	public class ExcelWrapper
 	{
         private Excel.ApplicationClass excelApp;
-        private Excel.Workbook newWorkbook;
+        private Excel.Workbook workbook;
 
         //Constructors
         public ExcelWrapper(bool useTemplate)
@@ -22,7 +22,7 @@ namespace Excel_LV_Interop
         {OpenExcelFile(filename,readOnly);}
 
         public Excel.ApplicationClass Application {get { return excelApp;}}
-        public Excel.Workbook Workbook {get { return newWorkbook;}}
+        public Excel.Workbook Workbook {get { return workbook;}}
 
 		/// assists in casting typed interfaces to un-typed ones used by LabVIEW
         public static Excel._Workbook To_Workbook( Excel.Workbook arg) 
@@ -71,7 +71,7 @@ namespace Excel_LV_Interop
 		catch{ }
 		// Releasing the COM references lets the Excel process end.
 		try
-			{             Marshal.ReleaseComObject(excelApp);   Marshal.ReleaseComObject(newWorkbook);   }
+			{             Marshal.ReleaseComObject(excelApp);   Marshal.ReleaseComObject(workbook);   }
 		catch{ }
 		}
 
@@ -88,11 +88,11 @@ namespace Excel_LV_Interop
                 // Excel's default new workbook.
                 if (useTemplate)
                     template = Excel.XlWBATemplate.xlWBATWorksheet;
-                newWorkbook = excelApp.Workbooks.Add(template);
+                workbook = excelApp.Workbooks.Add(template);
             }
             catch(Exception e)
             {
-                // On failure newWorkbook stays null, and later GetData calls will hit the catch
+                // On failure workbook stays null, and later GetData calls will hit the catch
                 // path.
                 MessageBox.Show(e.Message);
             }
@@ -107,7 +107,7 @@ namespace Excel_LV_Interop
 			excelApp.Visible=true;
             try
             {
-                newWorkbook = excelApp.Workbooks.Open(filename,
+                workbook = excelApp.Workbooks.Open(filename,
                     Type.Missing,
                     readOnly,
                     Type.Missing,
@@ -137,7 +137,7 @@ namespace Excel_LV_Interop
                 
                 Excel.Worksheet worksheet;
                 Excel.Range excelCell;
-                worksheet = (Excel.Worksheet)(newWorkbook.Worksheets["Sheet1"]);
+                worksheet = (Excel.Worksheet)(workbook.Worksheets["Sheet1"]);
 				excelCell = worksheet.get_Range("A1","A100");
                 
                 object [,]the_values = (object[,])excelCell.Value2;
@@ -163,7 +163,7 @@ namespace Excel_LV_Interop
             {
                 Excel.Worksheet worksheet;
                 Excel.Range excelCell;
-                Excel.Sheets sheets = newWorkbook.Worksheets;
+                Excel.Sheets sheets = workbook.Worksheets;
                 worksheet = (Excel.Worksheet)sheets.get_Item("Sheet1");
                 excelCell = worksheet.get_Range("a1","a100");
 
